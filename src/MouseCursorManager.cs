@@ -15,6 +15,18 @@ public class MouseCursorManager : MonoBehaviour
 
     private readonly CursorMode itsCursorMode = CursorMode.Auto;
 
+    // カーソル種別（テクスチャ番号）
+    public enum enumCursorState
+    {
+        NORMAL,
+        LOCK
+    }
+
+    public void SetCursor(enumCursorState theState)
+    {
+        SetCursor((int)theState);
+    }
+
     public void SetCursor(int theCursorIndex)
     {
         if (itsCursorCount == 0)
