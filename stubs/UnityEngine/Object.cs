@@ -12,7 +12,7 @@ namespace UnityEngine
 
     public class Object
     {
-        [NonSerialized] internal bool destroyed;
+        internal bool destroyed;
         string itsName;
 
         public virtual string name { get { return itsName; } set { itsName = value; } }
@@ -133,9 +133,10 @@ namespace UnityEngine
             {
                 var aNew = (Component)Activator.CreateInstance(aComponent.GetType());
                 aNew.gameObject = aCopy;
-                for (var aType = aComponent.GetType(); aType != typeof(Object); aType = aType.BaseType)
+                // The scripts' public fields and the engine components' own; not the life cycle's.
+                for (var aType = aComponent.GetType(); aType != typeof(MonoBehaviour) && aType != typeof(Component); aType = aType.BaseType)
                     foreach (var aField in aType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (!aField.IsNotSerialized && (aField.IsPublic || aType.Assembly == typeof(Object).Assembly))
+                        if (aField.IsPublic || aType.Assembly == typeof(Object).Assembly)
                             aField.SetValue(aNew, aField.GetValue(aComponent));
                 aCopy.components.Add(aNew);
                 if (aNew is MonoBehaviour aBehaviour) Host.behaviours.Add(aBehaviour);
@@ -147,7 +148,7 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        [NonSerialized] internal GameObject itsGameObject;
+        internal GameObject itsGameObject;
 
         public GameObject gameObject { get { return itsGameObject; } internal set { itsGameObject = value; } }
         public Transform transform { get { return gameObject.transform; } }
@@ -177,8 +178,8 @@ namespace UnityEngine
 
     public class Transform : Component, IEnumerable
     {
-        [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
-        [NonSerialized] Transform itsParent;
+        internal readonly List<Transform> children = new List<Transform>();
+        Transform itsParent;
         public Vector3 localPosition;
 
         public Transform parent
@@ -225,8 +226,8 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        [NonSerialized] internal bool awoken;
-        [NonSerialized] internal bool started;
+        internal bool awoken;
+        internal bool started;
 
         public Coroutine StartCoroutine(string methodName)
         {
