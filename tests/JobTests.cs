@@ -69,9 +69,7 @@ public class JobTests
     [Fact]
     public void PlacingARightKeyIsAcceptedAndCounted()
     {
-        var aLayout = Layout(Seed, 2);
-        Begin();
-        StartRound(Seed);
+        var aLayout = Replay(Seed, 2);
         var aCell = System.Array.FindIndex(aLayout, k => k > 0);
         var aKey = aLayout[aCell];
         var aCount = Pools()[aKey - 1];
@@ -91,9 +89,7 @@ public class JobTests
     [Fact]
     public void AllKeysRightClearTheRound()
     {
-        var aLayout = Layout(Seed, 16);
-        Begin(16);
-        StartRound(Seed);
+        var aLayout = Replay(Seed, 16);
         Clear(aLayout);
         Assert.Equal("result: CLEAR", Line("result:"));
         Assert.Equal(17, PlayerPrefs.GetInt("UserPrefs_GameLevel", 0));
@@ -104,9 +100,7 @@ public class JobTests
     [Fact]
     public void AWrongKeyFailsTheRound()
     {
-        var aLayout = Layout(Seed, 20);
-        Begin(20);
-        StartRound(Seed);
+        var aLayout = Replay(Seed, 20);
         var aCell = System.Array.FindIndex(aLayout, k => k > 0);
         Drop(aLayout[aCell] % 6 + 1, aCell);
         Assert.Equal("x" + (aLayout[aCell] % 6 + 1), Field()[aCell]);
@@ -130,9 +124,7 @@ public class JobTests
     [Fact]
     public void FeastOpensAfterAClearAndClosesAgainOrOnStart()
     {
-        var aLayout = Layout(Seed, 0);
-        Begin(0);
-        StartRound(Seed);
+        var aLayout = Replay(Seed, 0);
         Clear(aLayout);
         Run("wait 2");
         Run("click FeastButton");

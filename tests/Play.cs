@@ -67,6 +67,15 @@ static class Play
         return Field().Select(t => t[0] == 'o' || t[0] == 'r' ? t[1] - '0' : 0).ToArray();
     }
 
+    /// <summary>A new scene and a round of the layout that a seed lays at a level.</summary>
+    public static int[] Replay(int theSeed, int theLevel)
+    {
+        var aLayout = Layout(theSeed, theLevel);
+        Begin(theLevel);
+        StartRound(theSeed);
+        return aLayout;
+    }
+
     /// <summary>The count in each key pool, 0 for a hidden pool.</summary>
     public static int[] Pools()
     {

@@ -10,9 +10,7 @@ public class RuleTests
     [Fact]
     public void HintsAreTheSumsOfTheNeighbourKeysAndASeedReplaysTheLayout()
     {
-        var aLayout = Layout(3, 3);
-        Begin(3);
-        StartRound(3);
+        var aLayout = Replay(3, 3);
         var aField = Field();
         for (var i = 0; i < 144; ++i)
         {

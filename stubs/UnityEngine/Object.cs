@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum SendMessageOptions { DontRequireReceiver }
 
     public class Object
     {
@@ -77,12 +77,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component, new()
         {
-            return (T)AddComponent(typeof(T));
-        }
-
-        internal Component AddComponent(Type theType)
-        {
-            var aComponent = (Component)Activator.CreateInstance(theType);
+            var aComponent = new T();
             aComponent.gameObject = this;
             components.Add(aComponent);
             if (aComponent is MonoBehaviour aBehaviour)
