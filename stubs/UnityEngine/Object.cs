@@ -143,9 +143,7 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        internal GameObject itsGameObject;
-
-        public GameObject gameObject { get { return itsGameObject; } internal set { itsGameObject = value; } }
+        public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
