@@ -131,16 +131,15 @@ namespace UnityEngine
             return aMethod;
         }
 
+        /// <summary>Calls a script's method, if it has one, letting its exceptions through unwrapped.</summary>
+        internal static object Invoke(MethodInfo theMethod, MonoBehaviour theBehaviour, object[] theArgs)
+        {
+            return theMethod?.Invoke(theBehaviour, BindingFlags.DoNotWrapExceptions, null, theArgs, null);
+        }
+
         static void Call(MonoBehaviour theBehaviour, string theName)
         {
-            try
-            {
-                Method(theBehaviour.GetType(), theName, 0)?.Invoke(theBehaviour, null);
-            }
-            catch (TargetInvocationException e)
-            {
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-            }
+            Invoke(Method(theBehaviour.GetType(), theName, 0), theBehaviour, new object[0]);
         }
 
         /// <summary>Awake once, then OnEnable while the object stays active.</summary>
@@ -185,14 +184,7 @@ namespace UnityEngine
             var aMethod = Method(theOwner.GetType(), theName, theArgs.Length);
             if (aMethod == null || !theOwner.gameObject.activeInHierarchy) return null;
             var aCoroutine = new Coroutine { owner = theOwner, name = theName };
-            try
-            {
-                aCoroutine.routine = (IEnumerator)aMethod.Invoke(theOwner, theArgs);
-            }
-            catch (TargetInvocationException e)
-            {
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-            }
+            aCoroutine.routine = (IEnumerator)Invoke(aMethod, theOwner, theArgs);
             coroutines.Add(aCoroutine);
             Step(aCoroutine);
             return aCoroutine;

@@ -165,11 +165,11 @@ namespace UnityEngine
         void Send(string theName, object[] theArgs)
         {
             foreach (var aBehaviour in gameObject.components.OfType<MonoBehaviour>().ToList())
-                Host.Method(aBehaviour.GetType(), theName, theArgs.Length)?.Invoke(aBehaviour, theArgs);
+                Host.Invoke(Host.Method(aBehaviour.GetType(), theName, theArgs.Length), aBehaviour, theArgs);
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         Transform itsParent;
@@ -204,11 +204,6 @@ namespace UnityEngine
                 aFound = aFound?.children.FirstOrDefault(t => t.name == aName);
             }
             return aFound;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToList().GetEnumerator();
         }
     }
 
