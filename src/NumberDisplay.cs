@@ -76,6 +76,7 @@ public class NumberDisplay : MonoBehaviour
             itsBlinkCount = 0;
 
             StopCoroutine("BlinkSequence");
+            TransferSprites();
         }
 
         // Skips redrawing when the number and state are unchanged.
@@ -127,6 +128,7 @@ public class NumberDisplay : MonoBehaviour
             itsBlinkCount = 0;
 
             StopCoroutine("BlinkSequence");
+            TransferSprites();
         }
 
         if (itsPhase != enumNumberDisplayPhase.BAR)
@@ -270,12 +272,15 @@ public class NumberDisplay : MonoBehaviour
         {
             yield return new WaitForSeconds(0.3f);
 
-            FillSprites(11);
-            TransferSprites();
+            // The blank half leaves the digit indices as they are, so the number, bars or blanks
+            // come back after it.
+            foreach (Image aImage in itsDigitImages)
+            {
+                aImage.sprite = itsDigitSprites[11];
+            }
 
             yield return new WaitForSeconds(0.2f);
 
-            SetSprites();
             TransferSprites();
 
             itsBlinkCount--;

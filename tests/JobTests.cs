@@ -262,5 +262,16 @@ public class JobTests
         Assert.Equal("  ", Shown());
         Run("wait 0.2");
         Assert.Equal("24", Shown());
+        aDisplay.Blink(1);
+        Run("wait 0.4");
+        aDisplay.SetValue(42);
+        Assert.Equal("24", Shown());
+        aDisplay.CancelValue(1);
+        aDisplay.Blink(2);
+        Run("wait 0.6");
+        Assert.Equal("- ", Shown());
+        Run("wait 0.25");
+        aDisplay.CancelValue(1);
+        Assert.Equal("- ", Shown());
     }
 }
