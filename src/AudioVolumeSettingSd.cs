@@ -118,9 +118,15 @@ public class AudioVolumeSettingSd : MonoBehaviour
             yield return null;
         }
 
-        // Brief wait before saving and fading the sound out; a slider change in this window does
-        // not start a new test sequence.
+        // Brief wait before saving and fading the sound out; a slider change in this window runs
+        // the sequence again, so its target is applied and saved.
         yield return new WaitForSeconds(0.1f);
+
+        if (itsTargetPosition != itsCurrentPosition)
+        {
+            StartCoroutine("AudioTestSequence");
+            yield break;
+        }
 
         itsAudioVolumeManager.SavePrefs();
 

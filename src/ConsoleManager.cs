@@ -62,8 +62,8 @@ public class ConsoleManager : MonoBehaviour {
 
   public void CloseConsole() {
 
-    // Keys are shown only from RUN onward, so they are hidden only then.
-    if(enumConsolePhase.RUN <= itsConsolePhase) {
+    // Keys are shown from RUN onward and stay after a reflect puts the console back to STANDBY.
+    if(enumConsolePhase.STANDBY <= itsConsolePhase) {
       foreach(var g in itsKeyPool) {
         g.SetActive(false);
       }

@@ -35,7 +35,8 @@ public class ResultAction : MonoBehaviour
             itsResultImage.sprite = itsFailSprite;
             AudioClipPlayer.PlayFail();
         }
-        // A second call within 1.5 s lets the first coroutine hide the panel early.
+        // A second call within 1.5 s starts the 1.5 s again.
+        StopCoroutine("ResultSequence");
         StartCoroutine("ResultSequence");
     }
 
