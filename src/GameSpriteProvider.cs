@@ -32,37 +32,37 @@ public class GameSpriteProvider : MonoBehaviour
     void Awake()
     {
         Rect     theRect;
-        Vector4  theVector;
-        Vector2  theIndent = new Vector2(0.5f, 0.5f);
+        Vector4  theBorder;
+        Vector2  thePivot = new Vector2(0.5f, 0.5f);
 
         itsInstance = this;
 
         int theX;
         int theY;
-        int theTable;
+        int theIndex;
 
         for (theY = 0;theY < 4; ++theY)
         {
             for (theX = 0; theX < 10; ++theX)
             {
-                theTable = theY * 10 + theX;
+                theIndex = theY * 10 + theX;
                 // Tiles sit on an 80-pixel pitch with a 4-pixel margin; rows go downward from
                 // y=948 because texture rects start at the bottom.
                 theRect  = new Rect(4 + theX * 80, 948 - theY * 80 , 72, 72);
-                itsGameCell[theTable]
-                    = Sprite.Create(itsBaseTexture, theRect, theIndent, 200, 0, SpriteMeshType.FullRect);
+                itsGameCell[theIndex]
+                    = Sprite.Create(itsBaseTexture, theRect, thePivot, 200, 0, SpriteMeshType.FullRect);
             }
         }
-        for (theY = 0; theY < 9; ++theY)
+        for (theX = 0; theX < 9; ++theX)
         {
-            theTable = 40 + theY;
-            theRect = new Rect(4 + theY * 80, 948 - 4 * 80, 72, 72);
-            itsGameCell[theTable]
-                = Sprite.Create(itsBaseTexture, theRect, theIndent, 200, 0, SpriteMeshType.FullRect);
+            theIndex = 40 + theX;
+            theRect = new Rect(4 + theX * 80, 948 - 4 * 80, 72, 72);
+            itsGameCell[theIndex]
+                = Sprite.Create(itsBaseTexture, theRect, thePivot, 200, 0, SpriteMeshType.FullRect);
         }
         // Tenth slot of the fifth row holds the lock cell, after the nine extra hint sprites.
         theRect       = new Rect(4 + 9 * 80, 948 - 4 * 80, 72, 72);
-        itsLockCell = Sprite.Create(itsBaseTexture, theRect, theIndent, 200, 0, SpriteMeshType.FullRect);
+        itsLockCell = Sprite.Create(itsBaseTexture, theRect, thePivot, 200, 0, SpriteMeshType.FullRect);
 
         // Three rows of six key cell sprites: plain, accepted, rejected, in the order
         // GameCellController uses.
@@ -70,10 +70,10 @@ public class GameSpriteProvider : MonoBehaviour
         {
             for (theX = 0; theX < 6; ++theX)
             {
-                theTable = theY * 6 + theX;
+                theIndex = theY * 6 + theX;
                 theRect = new Rect(4 + theX * 80, 548 - theY * 80, 72, 72);
-                itsKeyCell[theTable]
-                    = Sprite.Create(itsBaseTexture, theRect, theIndent, 200, 0, SpriteMeshType.FullRect);
+                itsKeyCell[theIndex]
+                    = Sprite.Create(itsBaseTexture, theRect, thePivot, 200, 0, SpriteMeshType.FullRect);
             }
         }
 
@@ -81,34 +81,34 @@ public class GameSpriteProvider : MonoBehaviour
         {
             // Floating key sprites are 52 pixels, inset 10 on each side within the 80 pitch.
             theRect = new Rect(14 + theX * 80, 318, 52, 52);
-            itsGameKey[theX] = Sprite.Create(itsBaseTexture, theRect, theIndent, 200, 0, SpriteMeshType.FullRect);
+            itsGameKey[theX] = Sprite.Create(itsBaseTexture, theRect, thePivot, 200, 0, SpriteMeshType.FullRect);
             theRect = new Rect(4 + theX * 80, 228, 72, 72);
-            itsReflection[theX] = Sprite.Create(itsBaseTexture, theRect, theIndent, 200, 0, SpriteMeshType.FullRect);
+            itsReflection[theX] = Sprite.Create(itsBaseTexture, theRect, thePivot, 200, 0, SpriteMeshType.FullRect);
         }
         // Twelve digit sprites on a 28-pixel pitch; the selector sits right after them at index
         // 12.
         for (theX = 0; theX < 12; ++theX)
         {
             theRect = new Rect(2 + theX * 28, 166, 24, 36);
-            itsDigit[theX] = Sprite.Create(itsBaseTexture, theRect, theIndent, 200, 0, SpriteMeshType.FullRect);
+            itsDigit[theX] = Sprite.Create(itsBaseTexture, theRect, thePivot, 200, 0, SpriteMeshType.FullRect);
         }
-        itsSelector = Sprite.Create(itsBaseTexture, new Rect(2 + 12 * 28, 166, 36, 36),theIndent, 200, 0, SpriteMeshType.FullRect);
+        itsSelector = Sprite.Create(itsBaseTexture, new Rect(2 + 12 * 28, 166, 36, 36),thePivot, 200, 0, SpriteMeshType.FullRect);
         
         // Sprite borders given as left, bottom, right, top for 9-slice scaling of the rim pieces.
-        theVector     = new Vector4(56.0f, 16.0f, 4.0f, 16.0f);
-        itsRim[0] = Sprite.Create(itsBaseTexture, new Rect(4 + 10 * 80, 948 + 24, 64, 48), theIndent, 200, 0, SpriteMeshType.FullRect, theVector);
-        theVector = new Vector4(16.0f, 4.0f, 16.0f, 56.0f);
-        itsRim[1] = Sprite.Create(itsBaseTexture, new Rect(4 + 10 * 80 + 64, 948 + 8, 48, 64), theIndent, 200, 0, SpriteMeshType.FullRect, theVector);
-        theVector = new Vector4(4.0f, 16.0f, 56.0f, 16.0f);
-        itsRim[2] = Sprite.Create(itsBaseTexture, new Rect(4 + 10 * 80 + 48, 948 - 40, 64, 48), theIndent, 200, 0, SpriteMeshType.FullRect, theVector);
-        theVector = new Vector4(16.0f, 56.0f, 16.0f, 4.0f);
-        itsRim[3] = Sprite.Create(itsBaseTexture, new Rect(4 + 10 * 80, 948 - 40, 48, 64), theIndent, 200, 0, SpriteMeshType.FullRect, theVector);
+        theBorder     = new Vector4(56.0f, 16.0f, 4.0f, 16.0f);
+        itsRim[0] = Sprite.Create(itsBaseTexture, new Rect(4 + 10 * 80, 948 + 24, 64, 48), thePivot, 200, 0, SpriteMeshType.FullRect, theBorder);
+        theBorder = new Vector4(16.0f, 4.0f, 16.0f, 56.0f);
+        itsRim[1] = Sprite.Create(itsBaseTexture, new Rect(4 + 10 * 80 + 64, 948 + 8, 48, 64), thePivot, 200, 0, SpriteMeshType.FullRect, theBorder);
+        theBorder = new Vector4(4.0f, 16.0f, 56.0f, 16.0f);
+        itsRim[2] = Sprite.Create(itsBaseTexture, new Rect(4 + 10 * 80 + 48, 948 - 40, 64, 48), thePivot, 200, 0, SpriteMeshType.FullRect, theBorder);
+        theBorder = new Vector4(16.0f, 56.0f, 16.0f, 4.0f);
+        itsRim[3] = Sprite.Create(itsBaseTexture, new Rect(4 + 10 * 80, 948 - 40, 48, 64), thePivot, 200, 0, SpriteMeshType.FullRect, theBorder);
 
-        theVector = new Vector4(4.0f, 152.0f, 4.0f, 4.0f);
-        itsTitle  = Sprite.Create(itsBaseTexture, new Rect(2, 2, 320, 160), theIndent, 200, 0, SpriteMeshType.FullRect, theVector);
-        theVector = new Vector4(30.0f, 30.0f, 30.0f, 30.0f);
-        itsConsole1 = Sprite.Create(itsBaseTexture, new Rect(320 + 5, 0 + 80 + 3, 320, 80), theIndent, 200, 0, SpriteMeshType.FullRect, theVector);
-        itsConsole2 = Sprite.Create(itsBaseTexture, new Rect(320 + 5, 0 + 0 + 1 , 320, 80), theIndent, 200, 0, SpriteMeshType.FullRect, theVector);
+        theBorder = new Vector4(4.0f, 152.0f, 4.0f, 4.0f);
+        itsTitle  = Sprite.Create(itsBaseTexture, new Rect(2, 2, 320, 160), thePivot, 200, 0, SpriteMeshType.FullRect, theBorder);
+        theBorder = new Vector4(30.0f, 30.0f, 30.0f, 30.0f);
+        itsConsole1 = Sprite.Create(itsBaseTexture, new Rect(320 + 5, 0 + 80 + 3, 320, 80), thePivot, 200, 0, SpriteMeshType.FullRect, theBorder);
+        itsConsole2 = Sprite.Create(itsBaseTexture, new Rect(320 + 5, 0 + 0 + 1 , 320, 80), thePivot, 200, 0, SpriteMeshType.FullRect, theBorder);
 
         
 
@@ -117,28 +117,28 @@ public class GameSpriteProvider : MonoBehaviour
         {
             for (theX = 0; theX < 4; ++theX)
             {
-                theTable = theY * 4 + theX;
+                theIndex = theY * 4 + theX;
                 theRect = new Rect(480 + 4 + theX * 80, 548 - theY * 80, 72, 72);
-                itsConsoleBtn[theTable]
-                    = Sprite.Create(itsBaseTexture, theRect, theIndent, 200, 0, SpriteMeshType.FullRect);
+                itsConsoleBtn[theIndex]
+                    = Sprite.Create(itsBaseTexture, theRect, thePivot, 200, 0, SpriteMeshType.FullRect);
             }
         }
 
-        theVector = new Vector4(12, 12, 12, 12);
+        theBorder = new Vector4(12, 12, 12, 12);
         for (theX = 0; theX < 4; ++theX)
         {
             theRect = new Rect(650, 122 - theX * 40, 76, 36);
-            itsFeastBtn[theX] = Sprite.Create(itsBaseTexture, theRect, theIndent, 200, 0, SpriteMeshType.FullRect);
+            itsFeastBtn[theX] = Sprite.Create(itsBaseTexture, theRect, thePivot, 200, 0, SpriteMeshType.FullRect);
 
             theRect = new Rect(730 + theX * 64, 66, 60, 60);
-            itsCloseBtn[theX] = Sprite.Create(itsBaseTexture, theRect, theIndent, 200, 0, SpriteMeshType.FullRect);
+            itsCloseBtn[theX] = Sprite.Create(itsBaseTexture, theRect, thePivot, 200, 0, SpriteMeshType.FullRect);
 
             theRect = new Rect(730 + theX * 64, 2, 60, 60);
-            itsHelpTab[theX] = Sprite.Create(itsBaseTexture, theRect, theIndent, 200, 0, SpriteMeshType.FullRect, theVector);
+            itsHelpTab[theX] = Sprite.Create(itsBaseTexture, theRect, thePivot, 200, 0, SpriteMeshType.FullRect, theBorder);
         }
-        // Last help tab is 36 pixels wide (60*36/60), unlike the other 60-pixel tabs.
-        theRect = new Rect(730 + 4 * 64, 2, 60 * 36 / 60, 60);
-        itsHelpTab[4] = Sprite.Create(itsBaseTexture, theRect, theIndent, 200, 0, SpriteMeshType.FullRect, theVector);
+        // Last help tab is 36 pixels wide, unlike the other 60-pixel tabs.
+        theRect = new Rect(730 + 4 * 64, 2, 36, 60);
+        itsHelpTab[4] = Sprite.Create(itsBaseTexture, theRect, thePivot, 200, 0, SpriteMeshType.FullRect, theBorder);
 
     }
 
