@@ -199,7 +199,7 @@ public class GameFieldController : MonoBehaviour
         }
 
         int theX, theY;
-        int theValue2;
+        int theHintValue;
         // Hint for an open cell is the sum of key numbers in its eight neighbours, with border
         // checks per side. Maximum is 8 keys of 6, i.e. 48, which fits the 49-entry cell sprite
         // table.
@@ -212,32 +212,32 @@ public class GameFieldController : MonoBehaviour
             }
             theX = theCount % 12;
             theY = theCount / 12;
-            theValue2 = 0;
+            theHintValue = 0;
             // チェック左上
             if (0 < theX && 0 < theY)
-                theValue2 += theKeyTable[theCount - 12 - 1];
+                theHintValue += theKeyTable[theCount - 12 - 1];
             // チェック真上
             if (0 < theY)
-                theValue2 += theKeyTable[theCount - 12];
+                theHintValue += theKeyTable[theCount - 12];
             // チェック右上
             if (theX < 11 && 0 < theY)
-                theValue2 += theKeyTable[theCount - 12 + 1];
+                theHintValue += theKeyTable[theCount - 12 + 1];
             // チェック左
             if (0 < theX)
-                theValue2 += theKeyTable[theCount - 1];
+                theHintValue += theKeyTable[theCount - 1];
             // チェック右
             if (theX < 11)
-                theValue2 += theKeyTable[theCount + 1];
+                theHintValue += theKeyTable[theCount + 1];
             // チェック左下
             if (0 < theX && theY < 11)
-                theValue2 += theKeyTable[theCount + 12 - 1];
+                theHintValue += theKeyTable[theCount + 12 - 1];
             // チェック真下
             if (theY < 11)
-                theValue2 += theKeyTable[theCount + 12];
+                theHintValue += theKeyTable[theCount + 12];
             // チェック右下
             if (theX < 11 && theY < 11)
-                theValue2 += theKeyTable[theCount + 12 + 1];
-            theHintTable[theCount] = theValue2;
+                theHintValue += theKeyTable[theCount + 12 + 1];
+            theHintTable[theCount] = theHintValue;
         }
 
         for (theCount = 0; theCount < 12 * 12; ++theCount)
@@ -265,10 +265,10 @@ public class GameFieldController : MonoBehaviour
     {
         // A number whose pool is empty, or 0, clears the selection. Sound and UI update only when
         // the selection actually changes.
-        int theIndex = 0 < theValue ? (0 < itsKeyPool[theValue-1] ? theValue : 0) : 0;
-        if (theIndex != itsCurrentKey)
+        int theKeyNumber = 0 < theValue ? (0 < itsKeyPool[theValue-1] ? theValue : 0) : 0;
+        if (theKeyNumber != itsCurrentKey)
         {
-            itsCurrentKey = theIndex;
+            itsCurrentKey = theKeyNumber;
             itsFloatKey.SetNumber(itsCurrentKey);
             itsConsole.SelectKey(itsCurrentKey);
             AudioClipPlayer.PlaySelect();
@@ -303,20 +303,20 @@ public class GameFieldController : MonoBehaviour
         {
             // 賭けたキーが正解のとき
             int theCount = 0;
-            int theTest = 0;
+            int theNextKey = 0;
             for (int theIndex = 0; theIndex < 6; ++theIndex)
             {
                 if(0 < itsKeyPool[theIndex])
                 {
                     ++theCount;
-                    theTest = theIndex + 1;
+                    theNextKey = theIndex + 1;
                 }
             }
 
             if(0 < theCount)
             {
                 itsFieldPhase = enumFieldPhase.ACCEPT;
-                StartCoroutine("KeyAcceptSequence", theCount == 1 ? theTest : 0);
+                StartCoroutine("KeyAcceptSequence", theCount == 1 ? theNextKey : 0);
             }
             else
             {
