@@ -108,7 +108,7 @@ public class GameKeyController : MonoBehaviour
                 theDestLength = theVec.magnitude;
                 // Moves at 0.8 units per second and never past the target; the loop ends within
                 // 0.01 units.
-                theMoveUnit = Mathf.Min(2.0f / 2.5f * Time.deltaTime / 1.0f, theDestLength);
+                theMoveUnit = Mathf.Min(2.0f / 2.5f * Time.deltaTime, theDestLength);
                 itsCurrentPosition += theVec.normalized * theMoveUnit;
                 itsTransform.position = itsCurrentPosition;
                 yield return null;
