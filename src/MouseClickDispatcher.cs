@@ -140,11 +140,11 @@ public class MouseClickDispatcher : MonoBehaviour
                 if (0 <= aButton)
                 {
                     // マウスボタンクリック＆静止検出
-                    float aTheTime = Time.time;
+                    float aTime = Time.time;
 
                     // A second click within 0.5 seconds, under 3 pixels from the first, on the
                     // same object, is sent as the button plus 10: 0 becomes 10 and 1 becomes 11.
-                    if (aTheTime < itsMouseTime + 0.5f && itsStayFlag)
+                    if (aTime < itsMouseTime + 0.5f && itsStayFlag)
                     {
                         if ((thePointer - itsMousePosition).magnitude < 3.0f)
                         {
@@ -155,7 +155,7 @@ public class MouseClickDispatcher : MonoBehaviour
                     aReceiver.MouseButton(aButton);
 
                     itsMousePosition = thePointer;
-                    itsMouseTime = aTheTime;
+                    itsMouseTime = aTime;
 
                     // The stay flag clears whenever the pointer changes object, so a double click
                     // needs both clicks on the same receiver.

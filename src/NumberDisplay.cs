@@ -167,11 +167,11 @@ public class NumberDisplay : MonoBehaviour
         int aValue = itsValue;
 
         int i;
-        bool aFlag = false;
+        bool aBlankFlag = false;
 
         for (i = 0; i < itsDigitLength; ++i)
         {
-            if (aFlag)
+            if (aBlankFlag)
             {
                 itsDigitIndex[i] = 11;
             }
@@ -183,7 +183,7 @@ public class NumberDisplay : MonoBehaviour
             aValue /= 10;
             if (aValue == 0)
             {
-                aFlag = true;
+                aBlankFlag = true;
             }
         }
     }
